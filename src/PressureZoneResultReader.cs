@@ -30,6 +30,7 @@ namespace Syrofen.Calculations.PressureZone.ResultsReader
         public void Open(string filename)
         {
             m_filename = filename;
+            m_pressureZoneSystemRecord = null;
             // The file is opened for reading before the storage manager is built on it, and the
             // record reader is registered last so that reads can find it.
             m_pressureZoneResultFile = new PressureZoneBinaryStorageResultFile(m_filename);
@@ -266,7 +267,7 @@ namespace Syrofen.Calculations.PressureZone.ResultsReader
         #region Private Member Functions
         /// <summary>
         /// The system record is cached after the first read, and the reader/writer caches it as
-        /// well, so the file is read at most once per reader.
+        /// well, so the file is read at most once per Open.
         /// </summary>
         private PressureZoneSystemRecord GetSystemRecord()
         {

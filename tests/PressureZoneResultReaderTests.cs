@@ -57,6 +57,20 @@ namespace Syrofen.Calculations.PressureZone.ResultsReader.Tests
 		public void WrittenFileOpensWithItsNumberOfZones()
 		{
 			Assert.Equal(2.0, m_reader.GetNumberOfZones());
+			string secondFilename = Path.GetTempFileName();
+			PressureZoneSystemRecord secondSystemRecord = new PressureZoneSystemRecord();
+			secondSystemRecord.NumberOfZones = 1;
+			secondSystemRecord.PressureZoneResultRecords = new PressureZoneResultRecord[] { CreateZone(new int[0], new int[] { 8 }, new int[0], new int[0]) };
+			PressureZoneBinaryStorageResultFile secondFile = new PressureZoneBinaryStorageResultFile(secondFilename);
+			secondFile.OpenWrite();
+			StorageManagerBase storageManager = new StorageManagerBase(secondFile);
+			storageManager.Write(new PressureZoneSystemRecordReaderWriter(secondSystemRecord));
+			storageManager.Close();
+			m_reader.Close();
+			m_reader.Open(secondFilename);
+			Assert.Equal(1.0, m_reader.GetNumberOfZones());
+			m_reader.Close();
+			File.Delete(secondFilename);
 		}
 
 		[Fact]
