@@ -39,11 +39,7 @@ namespace Syrofen.Calculations.PressureZone.ResultsReader.Tests
 				CreateZone(new int[] { 13 }, new int[] { 4, 5, 6, 7 }, new int[] { 5, 6 }, new int[0])
 			};
 
-			PressureZoneBinaryStorageResultFile file = new PressureZoneBinaryStorageResultFile(m_filename);
-			file.OpenWrite();
-			StorageManagerBase storageManager = new StorageManagerBase(file);
-			storageManager.Write(new PressureZoneSystemRecordReaderWriter(systemRecord));
-			storageManager.Close();
+			WriteResultFile(m_filename, systemRecord);
 			m_reader.Open(m_filename);
 		}
 
@@ -61,11 +57,7 @@ namespace Syrofen.Calculations.PressureZone.ResultsReader.Tests
 			PressureZoneSystemRecord secondSystemRecord = new PressureZoneSystemRecord();
 			secondSystemRecord.NumberOfZones = 1;
 			secondSystemRecord.PressureZoneResultRecords = new PressureZoneResultRecord[] { CreateZone(new int[0], new int[] { 8 }, new int[0], new int[0]) };
-			PressureZoneBinaryStorageResultFile secondFile = new PressureZoneBinaryStorageResultFile(secondFilename);
-			secondFile.OpenWrite();
-			StorageManagerBase storageManager = new StorageManagerBase(secondFile);
-			storageManager.Write(new PressureZoneSystemRecordReaderWriter(secondSystemRecord));
-			storageManager.Close();
+			WriteResultFile(secondFilename, secondSystemRecord);
 			m_reader.Close();
 			m_reader.Open(secondFilename);
 			Assert.Equal(1.0, m_reader.GetNumberOfZones());
@@ -169,6 +161,15 @@ namespace Syrofen.Calculations.PressureZone.ResultsReader.Tests
 			File.WriteAllBytes(otherFilename, new byte[0]);
 			Assert.Throws<InvalidDataException>(() => reader.Open(otherFilename));
 			File.Delete(otherFilename);
+		}
+
+		private static void WriteResultFile(string filename, PressureZoneSystemRecord systemRecord)
+		{
+			PressureZoneBinaryStorageResultFile file = new PressureZoneBinaryStorageResultFile(filename);
+			file.OpenWrite();
+			StorageManagerBase storageManager = new StorageManagerBase(file);
+			storageManager.Write(new PressureZoneSystemRecordReaderWriter(systemRecord));
+			storageManager.Close();
 		}
 
 		private static PressureZoneResultRecord CreateZone(int[] isolationValves, int[] nodes, int[] closableNodes,
