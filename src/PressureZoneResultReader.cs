@@ -72,12 +72,12 @@ namespace Syrofen.Calculations.PressureZone.ResultsReader
             // The count dictionary always holds exactly one entry (key 0), so a single MoveNext
             // reaches it.
             enumerator.MoveNext();
-            HmIDCollection c = new HmIDCollection((int)enumerator.Value);
+            HmIDCollection collection = new HmIDCollection((int)enumerator.Value);
             for (int i = 0; i < zoneIds.Count; i++)
             {
-                c.AddRange(GetClosableNodesInZone(zoneIds[i]));
+                collection.AddRange(GetClosableNodesInZone(zoneIds[i]));
             }
-            dictionary.Add(0, c);
+            dictionary.Add(0, collection);
             return dictionary;
         }
 
@@ -108,12 +108,12 @@ namespace Syrofen.Calculations.PressureZone.ResultsReader
             IDictionary dictionary = new Hashtable(1);
             IDictionaryEnumerator enumerator = GetNumberOfIsolationValvesInZone(zoneIds).GetEnumerator();
             enumerator.MoveNext();
-            HmIDCollection c = new HmIDCollection((int)enumerator.Value);
+            HmIDCollection collection = new HmIDCollection((int)enumerator.Value);
             for (int i = 0; i < zoneIds.Count; i++)
             {
-                c.AddRange(GetIsolationValvesInZone(zoneIds[i]));
+                collection.AddRange(GetIsolationValvesInZone(zoneIds[i]));
             }
-            dictionary.Add(0, c);
+            dictionary.Add(0, collection);
             return dictionary;
         }
 

@@ -164,14 +164,14 @@ namespace Syrofen.Calculations.PressureZone.ResultsReader
 		{
 			if (countOfElements > 0)
 			{
-				HmIDCollection hmIDCollectionOfInTrees = new HmIDCollection(countOfElements);
+				HmIDCollection elementHmIDCollection = new HmIDCollection(countOfElements);
 				int id = 0;
 				for (int i = 0; i < countOfElements; i++)
 				{
 					id = binaryReadStream.ReadInt();
-					hmIDCollectionOfInTrees.Add(id);
+					elementHmIDCollection.Add(id);
 				}
-				return hmIDCollectionOfInTrees;
+				return elementHmIDCollection;
 			}
 			return new HmIDCollection();
 		}
