@@ -165,11 +165,9 @@ namespace Syrofen.Calculations.PressureZone.ResultsReader
 			if (countOfElements > 0)
 			{
 				HmIDCollection elementHmIDCollection = new HmIDCollection(countOfElements);
-				int id = 0;
 				for (int i = 0; i < countOfElements; i++)
 				{
-					id = binaryReadStream.ReadInt();
-					elementHmIDCollection.Add(id);
+					elementHmIDCollection.Add(binaryReadStream.ReadInt());
 				}
 				return elementHmIDCollection;
 			}
@@ -196,11 +194,9 @@ namespace Syrofen.Calculations.PressureZone.ResultsReader
 				PressureZoneResultRecords;
 			int countOfPressureZoneResultRecords = pressureZoneResultRecords.Length;
 			binaryWriteStream.Write(countOfPressureZoneResultRecords);
-			PressureZoneResultRecord pressureZoneResultRecord = null;
 			for (int i = 0; i < countOfPressureZoneResultRecords; i++)
 			{
-				pressureZoneResultRecord = pressureZoneResultRecords[i];
-				WriteZoneRecord(binaryWriteStream, pressureZoneResultRecord);
+				WriteZoneRecord(binaryWriteStream, pressureZoneResultRecords[i]);
 			}
 		}
 
@@ -249,10 +245,8 @@ namespace Syrofen.Calculations.PressureZone.ResultsReader
 				return;
 			}
 			if (count == 0) return;
-            PressureZonePartialPipeRecord pressureZonePartialPipeRecord = null;
-            foreach (PressureZonePartialPipeRecord trZonePipeRecord in pressureZonePartialPipeRecords)
+            foreach (PressureZonePartialPipeRecord pressureZonePartialPipeRecord in pressureZonePartialPipeRecords)
             {
-			    pressureZonePartialPipeRecord = trZonePipeRecord;
 			    WritePartialPipeRecord(binaryWriteStream,pressureZonePartialPipeRecord);
 			}
 		}
