@@ -97,7 +97,7 @@ namespace Syrofen.Calculations.PressureZone.ResultsReader
 
 		#endregion
 
-		#region Reading member functions
+		#region Zone record and ID list member functions
 		/// <summary>
 		/// The field order here must match ReadZoneRecord exactly. Each count is written before its
 		/// list, and the reader takes the count as the number of IDs to read.
@@ -187,7 +187,7 @@ namespace Syrofen.Calculations.PressureZone.ResultsReader
 		}
 		#endregion
 
-		#region Writing member functions
+		#region Zone record array and partial pipe member functions
 		private void WriteZoneRecords(IStorageBinaryWriteStream binaryWriteStream)
 		{
 			PressureZoneResultRecord[] pressureZoneResultRecords = m_pressureZoneSystemRecord.
